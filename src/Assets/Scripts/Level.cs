@@ -1,0 +1,37 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class Level : MonoBehaviour
+{
+    [SerializeField] int breakableBlocks = 0;
+
+     SceneLoader sceneLoader;
+     GameSession gameStatus;
+
+    private void Start()
+    {
+        sceneLoader = FindObjectOfType<SceneLoader>();
+
+        gameStatus = FindObjectOfType<GameSession>();
+    }
+
+    public void CountBlocks() //public cause need from block.cs
+    {
+        breakableBlocks++;
+    }
+
+    public void RemoveBlockFromCount()
+    {   
+        breakableBlocks--;
+
+        if (breakableBlocks <= 0)
+        {
+            sceneLoader.LoadNextScene();
+        }
+
+        if (SceneManager.GetActiveScene().name != "Tutorial")
+        {
+            gameStatus.AddToScore();
+        }
+    }
+}
