@@ -57,7 +57,7 @@ public static class Game
 
     static GameObject Add(string name, float x, float y) => new(name) { transform = { position = new Vector3(x, y, 0) } };
 
-    // The scenes' objects and inspector values. Art and sound are named blank placeholders.
+    // The scenes' objects and inspector values; art and sound are blank placeholders.
     static void Build(string scene)
     {
         new GameObject("Scene Loader").AddComponent<SceneLoader>();

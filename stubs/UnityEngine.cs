@@ -9,7 +9,7 @@ using UnityEngine.SceneManagement;
 namespace UnityEngine;
 
 public class SerializeField : Attribute { }
-public class RangeAttribute(float min, float max) : Attribute { }
+public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
 public struct Quaternion { }
 
 public struct Vector3(float x, float y, float z)
@@ -52,7 +52,7 @@ public class GameObject : Object
     public GameObject(string name) { this.name = name; live.Add(this); }
     public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
     public void SetActive(bool value) => activeSelf = value;
-    public void SendMessage(string methodName, object value) => components.OfType<MonoBehaviour>().ToList().ForEach(b => b.Call(methodName, value));
+    public void SendMessage(string methodName, object value) { foreach (var b in components.OfType<MonoBehaviour>()) b.Call(methodName, value); }
 
     public T AddComponent<T>() where T : Component, new()
     {
@@ -124,7 +124,7 @@ static class Engine
     internal static void Boot()
     {
         GameObject.live.Clear(); routines.Clear();
-        Time.timeScale = 1; Application.quit = false;
+        Time.timeScale = 1; Input.mousePosition = default; Application.quit = false;
         SceneManager.LoadScene(0);
         Step();
     }
