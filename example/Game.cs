@@ -15,6 +15,7 @@ public static class Game
 
     public static void Start()
     {
+        Screen.width = 800;
         SceneManager.buildSettings = new[] { "Start Menu", "Tutorial", "Level 1", "Game Over" };
         SceneManager.buildScene = Build;
         Engine.Boot();

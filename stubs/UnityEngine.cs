@@ -113,7 +113,7 @@ public static class Input
     public static bool GetMouseButtonDown(int button) => button == 0 && pressed;
 }
 
-public static class Screen { public static int width = 800; }
+public static class Screen { public static int width; }
 public static class Time { public static float timeScale = 1; internal static double real, game; }
 public static class Application { internal static bool quit; public static void Quit() => quit = true; }
 
