@@ -6,13 +6,13 @@ public class Level : MonoBehaviour
     [SerializeField] int breakableBlocks = 0;
 
      SceneLoader sceneLoader;
-     GameSession gameStatus;
+     GameSession gameSession;
 
     private void Start()
     {
         sceneLoader = FindObjectOfType<SceneLoader>();
 
-        gameStatus = FindObjectOfType<GameSession>();
+        gameSession = FindObjectOfType<GameSession>();
     }
 
     public void CountBlocks() //public cause need from block.cs
@@ -31,7 +31,7 @@ public class Level : MonoBehaviour
 
         if (SceneManager.GetActiveScene().name != "Tutorial")
         {
-            gameStatus.AddToScore();
+            gameSession.AddToScore();
         }
     }
 }
